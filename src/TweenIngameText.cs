@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class TweenIngameText : MonoBehaviour 
+{
+	public static Transform textTrans;
+}
