@@ -120,15 +120,17 @@ public class JobTests
 	public void TutorialTakesOnlyItsActionAfterHalfASecond()
 	{
 		Play(1, "ButtonOdie; ButtonStart; cachedTimescale 1; allowText slide; allowedButton none; ButtonSlide");
+		// The level's tutorial stops the time and shows the glow above the panels.
 		Time.timeScale = 0;
-		InGame.buttonGlows[1].active = true;
-		Run("ButtonSlide; wait 0.6; ButtonJump");
+		GameObject glow = InGame.buttonGlows[1];
+		glow.transform.parent = null;
+		glow.active = true;
+		Run("ButtonSlide; ButtonSlide; wait 0.6; ButtonJump");
 		Assert.False(GarfieldController.buttonSlide || GarfieldController.buttonJump);
 		Run("ButtonSlide");
 		Assert.True(GarfieldController.buttonSlide);
 		Assert.Equal(1, Time.timeScale);
-		Assert.Null(Panel);
-		Assert.False(Shown("Input_Glow_2"));
+		Assert.True(Logged("dismissed PanelIngame") && !glow.active);
 	}
 	
 	[Fact]
@@ -203,12 +205,12 @@ public class JobTests
 	[Fact]
 	public void ReplayUnlocksNothingAndKeepsABetterScore()
 	{
-		PlayerPrefs.SetInt("Scene_Level_1", 5000);
-		Play(1, Pass("score 4000; "), locked: 5);
+		PlayerPrefs.SetInt("Scene_Level_15", 5000);
+		Play(15, Pass("score 4000; "), locked: 17);
 		Assert.Equal(string.Empty, InGame.compTextUnlocked.Text);
-		Assert.Equal(5, PlayerPrefs.GetInt("levellocked"));
-		Assert.Equal(5000, PlayerPrefs.GetInt("Scene_Level_1"));
-		Assert.False(Shown("SpriteNewHighscore") || Shown("PopupFirst"));
+		Assert.Equal(17, PlayerPrefs.GetInt("levellocked"));
+		Assert.Equal(5000, PlayerPrefs.GetInt("Scene_Level_15"));
+		Assert.False(Shown("SpriteNewHighscore") || Shown("PopupLvl16") || Shown("ButtonNext"));
 	}
 	
 	[Fact]
