@@ -27,7 +27,7 @@ public static class Host
 	};
 	
 	static readonly Type[] Watched = { typeof(InGame), typeof(MainMenu), typeof(GarfieldController) };
-	public static InGame game;
+	static InGame game;
 	
 	public static int Main(string[] args)
 	{
@@ -107,7 +107,7 @@ public static class Host
 		return g;
 	}
 	
-	public static void Load(string scene)
+	static void Load(string scene)
 	{
 		Engine.Clear();
 		Application.loadedLevelName = scene;

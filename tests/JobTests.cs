@@ -28,7 +28,7 @@ public class JobTests
 		return Run(commands);
 	}
 	
-	static bool Run(string commands) => commands.Split(';', StringSplitOptions.TrimEntries).Aggregate(true, (going, c) => Host.Command(c));
+	static bool Run(string commands) => commands.Split(';', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries).All(Host.Command);
 	static bool Shown(string name) => Engine.Objects.Any(g => g.name == name && g.active);
 	static bool Logged(string line) => Engine.Log.Contains(line);
 	static string Panel => InGame.panelMgr.CurrentPanel?.name;
