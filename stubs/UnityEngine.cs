@@ -56,7 +56,6 @@ namespace UnityEngine
 		{
 			foreach(GameObject g in Objects) g.destroyed = true;
 			Objects.Clear();
-			Scene = null;
 		}
 	}
 	
@@ -308,7 +307,6 @@ namespace UnityEngine
 		
 		internal Texture2D(string file)
 		{
-			name = Path.GetFileNameWithoutExtension(file);
 			pixels = ImageResult.FromMemory(File.ReadAllBytes(file), StbImageSharp.ColorComponents.RedGreenBlueAlpha);
 		}
 		
