@@ -406,15 +406,20 @@ public class InGame : MonoBehaviour
 #if UNITY_ANDROID
 					folderPath = "/mnt/sdcard/garfieldWallpapers";
 					
-					if(!Directory.Exists(folderPath)) 
-						Directory.CreateDirectory(folderPath);
-						
-					if(!File.Exists(folderPath+"/garfield_wp"+MainMenu.levelNumber+".png"))
-					{			
-						Texture2D apple = Resources.Load("Wallpapers/garfield_wp"+MainMenu.levelNumber) as Texture2D;
-						File.WriteAllBytes(folderPath+"/garfield_wp"+MainMenu.levelNumber+".png", apple.EncodeToPNG());	
-						EtceteraAndroid.saveImageToGallery(folderPath+"/garfield_wp"+MainMenu.levelNumber+".png","GarfieldLevel"+MainMenu.levelNumber);
+					try
+					{
+						if(!Directory.Exists(folderPath)) 
+							Directory.CreateDirectory(folderPath);
+							
+						if(!File.Exists(folderPath+"/garfield_wp"+MainMenu.levelNumber+".png"))
+						{			
+							Texture2D apple = Resources.Load("Wallpapers/garfield_wp"+MainMenu.levelNumber) as Texture2D;
+							File.WriteAllBytes(folderPath+"/garfield_wp"+MainMenu.levelNumber+".png", apple.EncodeToPNG());	
+							EtceteraAndroid.saveImageToGallery(folderPath+"/garfield_wp"+MainMenu.levelNumber+".png","GarfieldLevel"+MainMenu.levelNumber);
+						}
 					}
+					catch(IOException) {}
+					catch(System.UnauthorizedAccessException) {}
 #endif
 				}
 			}
@@ -504,7 +509,7 @@ public class InGame : MonoBehaviour
 		
 		failTextScore.Text = score.ToString();
 		
-		if(highScore<score)
+		if(highScore<score && MainMenu.levelName.Contains("Endless"))
 		{
 			PlayerPrefs.SetInt(MainMenu.levelName,score);
 			

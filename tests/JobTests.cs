@@ -266,8 +266,10 @@ public class JobTests
 		Assert.Equal("60000", InGame.failTextScore.Text);
 		Assert.Equal(60000, PlayerPrefs.GetInt("Scene_Level_Endless_Hard"));
 		Assert.True(Logged("score level_18 60000") && Logged("achievement achieve_7") && !Logged("achievement achieve_8"));
-		Play(2, "ButtonOdie; ButtonStart; gameOver true; wait 2");
+		Play(2, "ButtonOdie; ButtonStart; score 9000; gameOver true; wait 2");
 		Assert.Equal("LEVEL 2 FAILED", InGame.failTextHead.Text);
+		// A failed story level keeps no best score, which would hold back the paw of a later pass.
+		Assert.Equal(0, PlayerPrefs.GetInt("Scene_Level_2"));
 	}
 	
 	[Fact]
@@ -319,5 +321,18 @@ public class JobTests
 		Play(1, Pass());
 		Assert.Equal("yes", PlayerPrefs.GetString("wp1"));
 		Assert.DoesNotContain(Engine.Log, l => l.StartsWith("gallery"));
+		// A folder that can't be written loses the copy, not the rest of the pass.
+		Directory.Delete(Path.GetDirectoryName(file), true);
+		File.WriteAllText(Path.GetDirectoryName(file), "");
+		try
+		{
+			PlayerPrefs.DeleteAll();
+			Play(1, Pass("score 6000; "));
+			Assert.Equal(("gold", 3), (PlayerPrefs.GetString("1"), PlayerPrefs.GetInt("levellocked")));
+		}
+		finally
+		{
+			File.Delete(Path.GetDirectoryName(file));
+		}
 	}
 }
