@@ -16,7 +16,7 @@ public class InGame : MonoBehaviour
 	public static GameObject[] worldSprites;
 	public static ParticleSystem heartParticles;
 	private Color myYellow;
-	private AudioClip hartClip;
+	private AudioClip heartClip;
 	public static bool running;
 	public static bool actionTaken;
 	public static bool usedSlowmo;
@@ -130,7 +130,7 @@ public class InGame : MonoBehaviour
 		
 		buttonGlows = new GameObject[5];
 		
-		hartClip = Resources.Load("Audio/others_unlock") as AudioClip;
+		heartClip = Resources.Load("Audio/others_unlock") as AudioClip;
 		
 		scaleObj = GameObject.Find("ScaleObj");
 		scaleObj.transform.localScale = new Vector3(1,MainMenu.screenScale,MainMenu.screenScale);
@@ -413,8 +413,8 @@ public class InGame : MonoBehaviour
 							
 						if(!File.Exists(folderPath+"/garfield_wp"+MainMenu.levelNumber+".png"))
 						{			
-							Texture2D apple = Resources.Load("Wallpapers/garfield_wp"+MainMenu.levelNumber) as Texture2D;
-							File.WriteAllBytes(folderPath+"/garfield_wp"+MainMenu.levelNumber+".png", apple.EncodeToPNG());	
+							Texture2D wallpaper = Resources.Load("Wallpapers/garfield_wp"+MainMenu.levelNumber) as Texture2D;
+							File.WriteAllBytes(folderPath+"/garfield_wp"+MainMenu.levelNumber+".png", wallpaper.EncodeToPNG());	
 							EtceteraAndroid.saveImageToGallery(folderPath+"/garfield_wp"+MainMenu.levelNumber+".png","GarfieldLevel"+MainMenu.levelNumber);
 						}
 					}
@@ -548,7 +548,7 @@ public class InGame : MonoBehaviour
 			temp.Play();
 			compTextScore.Text = score.ToString();
 			lifeSpritesComp[hits-1].active = false;
-			GarfieldController.myAudio.audio.PlayOneShot(hartClip);
+			GarfieldController.myAudio.audio.PlayOneShot(heartClip);
 			hits -- ;
 		}
 		else
@@ -587,7 +587,7 @@ public class InGame : MonoBehaviour
 	
 	private void ShowHighScore()
 	{
-		GarfieldController.myAudio.audio.PlayOneShot(hartClip);
+		GarfieldController.myAudio.audio.PlayOneShot(heartClip);
 		newHighScore.active = true;
 		ParticleSystem temp = Instantiate(heartParticles,newHighScore.transform.position,Quaternion.Euler(new Vector3(0,90,0))) as ParticleSystem;
 		temp.Play();
