@@ -152,7 +152,7 @@ public class InGame : MonoBehaviour
 		ratePopup = GameObject.Find("PopupRate");
 		newHighScore = GameObject.Find("SpriteNewHighscore");
 		panelMgr = GameObject.Find("PanelManager").GetComponent("UIPanelManager") as UIPanelManager;
-		panelIngame = GameObject.Find("PanelIngame");;
+		panelIngame = GameObject.Find("PanelIngame");
 		
 		compTextCollected = GameObject.Find("Label_Complete3_Code").GetComponent("SpriteText") as SpriteText;
 		compTextUnlocked = GameObject.Find("Label_Complete4_Code").GetComponent("SpriteText") as SpriteText;
@@ -332,7 +332,7 @@ public class InGame : MonoBehaviour
 			if(i>hits) lifeSpritesComp[i-1].active = false;
 		}
 		
-		newHighScore.gameObject.active = false;
+		newHighScore.active = false;
 		
 		firstPopup.SetActiveRecursively(false);
 		ratePopup.SetActiveRecursively(false);

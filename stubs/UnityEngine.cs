@@ -118,7 +118,6 @@ namespace UnityEngine
 		}
 		
 		internal override bool Gone => destroyed;
-		public GameObject gameObject => this;
 		public AudioSource audio => GetComponent<AudioSource>();
 		
 		// The object's own flag; Find sees only active objects.
